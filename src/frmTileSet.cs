@@ -3,6 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Krikelin;
 
 namespace QuestEditor
 {
@@ -25,11 +26,27 @@ namespace QuestEditor
             InitializeComponent();
             this.form1 = frm1;
         }
+        /// <summary>
+        /// Lists the tile types of the map whose window was active last.
+        /// </summary>
         private void  frmTileSet_Load(object sender, System.EventArgs e)
         {
+            foreach (TileType t in form1.CurrentMap.TileTypes.Values)
+            {
+                listBox1.Items.Add(t);
+            }
+        }
+
+        /// <summary>
+        /// Every open map window paints with the chosen type.
+        /// </summary>
+        private void listBox1_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            form1.ActiveType = (TileType)listBox1.SelectedItem;
         }
 
         private IContainer components = null;
+        private ListBox listBox1;
 
         protected override void Dispose(bool disposing)
         {
@@ -51,14 +68,22 @@ namespace QuestEditor
 
         private void InitializeComponent()
         {
-            
+            this.listBox1 = new System.Windows.Forms.ListBox();
             this.SuspendLayout();
+            // 
+            // listBox1
+            // 
+            this.listBox1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listBox1.Name = "listBox1";
+            this.listBox1.TabIndex = 0;
+            this.listBox1.SelectedIndexChanged += new System.EventHandler(this.listBox1_SelectedIndexChanged);
             // 
             // frmTileSet
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(174, 348);
+            this.Controls.Add(this.listBox1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.HelpButton = true;
             this.Name = "frmTileSet";
