@@ -237,6 +237,7 @@ namespace QuestEditor
             this.Scroll += new System.Windows.Forms.ScrollEventHandler(this.mapEditor_Scroll);
             this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.mapEditor_MouseDown);
             this.MouseUp += new System.Windows.Forms.MouseEventHandler(this.mapEditor_MouseUp);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.mapEditor_KeyDown);
             this.ResumeLayout(false);
 
         }
@@ -391,13 +392,13 @@ namespace QuestEditor
                 this.ActiveTile = this.currentMap.GetTile(X + this.cx, Y + this.cy, x, y, false);
                 if (ActiveTile != null)
                 {
-                    g.DrawImage(ActiveTile.Type.Tile, new Rectangle(ActiveTile.Left * TileSize + cx, ActiveTile.Top * TileSize + cy * TileSize, ActiveTile.Type.Tile.Width, ActiveTile.Type.Tile.Height));
+                    g.DrawImage(ActiveTile.Type.Tile, new Rectangle((ActiveTile.Left - cx) * TileSize, (ActiveTile.Top - cy) * TileSize, ActiveTile.Type.Tile.Width, ActiveTile.Type.Tile.Height));
                     // Every tile GetTile reports at the cell is removed, so stacked tiles all go.
                     // The loop ends only because each Remove takes the found tile out of Tiles.
                     while ((this.ActiveTile = this.currentMap.GetTile(X + this.cx, Y + this.cy, x, y, true)) != null)
                     {
                         currentMap.Tiles.Remove(ActiveTile);
-                        g.FillRectangle(new SolidBrush(Color.White), ActiveTile.Left * TileSize + cx * TileSize, ActiveTile.Top * TileSize + cy * TileSize, ActiveTile.Type.Tile.Width, ActiveTile.Type.Tile.Height);
+                        g.FillRectangle(new SolidBrush(Color.White), (ActiveTile.Left - cx) * TileSize, (ActiveTile.Top - cy) * TileSize, ActiveTile.Type.Tile.Width, ActiveTile.Type.Tile.Height);
                     }
 
                 }
@@ -409,7 +410,7 @@ namespace QuestEditor
                 draw = true;
 
 
-                Tile o = currentMap.GetTile(X - cx, Y - cy, x, y, false);
+                Tile o = currentMap.GetTile(X + cx, Y + cy, x, y, false);
                 switch (Mode)
                 {
                     case EditMode.emEdit:
@@ -419,11 +420,11 @@ namespace QuestEditor
                             // the frame moves to the new tile.
                             if (this.ActiveTile != null)
                             {
-                                g.DrawImage(this.ActiveTile.Type.Tile, new Rectangle(this.ActiveTile.Left * TileSize + cx * TileSize, this.ActiveTile.Top * TileSize + cy * TileSize, this.ActiveTile.Type.Tile.Width, this.ActiveTile.Type.Tile.Height));
+                                g.DrawImage(this.ActiveTile.Type.Tile, new Rectangle((this.ActiveTile.Left - cx) * TileSize, (this.ActiveTile.Top - cy) * TileSize, this.ActiveTile.Type.Tile.Width, this.ActiveTile.Type.Tile.Height));
 
                             }
                             this.ActiveTile = o;
-                            g.DrawRectangle(new Pen(Color.Yellow, 3.0f), new Rectangle(X * TileSize + cx * TileSize, Y * TileSize + cy * TileSize, o.Type.Tile.Width, o.Type.Tile.Height));
+                            g.DrawRectangle(new Pen(Color.Yellow, 3.0f), new Rectangle(X * TileSize, Y * TileSize, o.Type.Tile.Width, o.Type.Tile.Height));
                         }
                         break;
                     case EditMode.emPaint:
@@ -450,7 +451,7 @@ namespace QuestEditor
 
                             currentMap.Tiles.Add(p);
                             this.ActiveTile = p;
-                            g.DrawImage(this.ActiveTile.Type.Tile, new Rectangle(this.ActiveTile.Left * TileSize, this.ActiveTile.Top * TileSize, this.ActiveTile.Type.Tile.Width, this.ActiveTile.Type.Tile.Height));
+                            g.DrawImage(this.ActiveTile.Type.Tile, new Rectangle((this.ActiveTile.Left - cx) * TileSize, (this.ActiveTile.Top - cy) * TileSize, this.ActiveTile.Type.Tile.Width, this.ActiveTile.Type.Tile.Height));
                             g.DrawImage(p.Type.Tile, new Rectangle(X * TileSize, Y * TileSize, p.Type.Tile.Width, p.Type.Tile.Height));
                         }
 
@@ -476,7 +477,7 @@ namespace QuestEditor
 
                 if (draw == true)
                 {
-                    Tile o = currentMap.GetTile(X, Y, x, y, false);
+                    Tile o = currentMap.GetTile(X + cx, Y + cy, x, y, false);
 
                     if (o != null)
                     {
@@ -518,7 +519,7 @@ namespace QuestEditor
             int Y = getQuad(TileSize, e.Y);
             if (this.mode == EditMode.emEdit)
             {
-                Tile o = currentMap.GetTile(X - this.cy, Y - this.cx, x, y, false);
+                Tile o = currentMap.GetTile(X + this.cx, Y + this.cy, x, y, false);
 
                 if (o != null)
                 {
@@ -531,6 +532,22 @@ namespace QuestEditor
                 }
             }
         }
+
+		/// <summary>
+		/// The arrows move the view, so they go to KeyDown instead of moving the focus.
+		/// </summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			switch (keyData)
+			{
+				case Keys.Left:
+				case Keys.Up:
+				case Keys.Down:
+				case Keys.Right:
+					return true;
+			}
+			return base.IsInputKey(keyData);
+		}
 
 		private void  mapEditor_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
@@ -545,7 +562,7 @@ namespace QuestEditor
 					break;
 				
 				case System.Windows.Forms.Keys.Up: 
-					cx--;
+					cy--;
 					  
 					
 					break;
@@ -567,6 +584,7 @@ namespace QuestEditor
 					  break;
 				
 			}
+			this.Refresh();
 		}
         #endregion
 		
