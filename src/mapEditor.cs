@@ -316,11 +316,11 @@ namespace QuestEditor
                     if (t.screenX == this.x && t.screenY == this.y)
                     {
                         e.Graphics.DrawImage(t.Type.Tile, new Rectangle(t.Left* this.TileSize - cx * TileSize, t.Top * this.TileSize - cy * TileSize, t.Type.Tile.Width, t.Type.Tile.Height));
-                    }
-                    // The selection outline is shown only in edit mode.
-                    if (t == this.ActiveTile && Mode == EditMode.emEdit)
-                    {
+                        // The selection outline is shown only in edit mode.
+                        if (t == this.ActiveTile && Mode == EditMode.emEdit)
+                        {
                         	e.Graphics.DrawRectangle(new Pen(Color.Yellow, 3.0f), new Rectangle(t.Left* this.TileSize - cx * TileSize, t.Top * this.TileSize - cy * TileSize, t.Type.Tile.Width, t.Type.Tile.Height));	
+                        }
                     }
                 }
 
@@ -348,7 +348,7 @@ namespace QuestEditor
         {
             BufferedGraphicsContext currentContext = new BufferedGraphicsContext();
 
-            BufferedGraphics myBuffer = currentContext.Allocate(e.Graphics, e.ClipRectangle);
+            BufferedGraphics myBuffer = currentContext.Allocate(e.Graphics, this.ClientRectangle);
 
             this.Draw(myBuffer);
 
