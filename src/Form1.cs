@@ -163,6 +163,8 @@ namespace QuestEditor
         private System.Windows.Forms.ToolStripMenuItem newMapToolStripMenuItem;
 
         private System.Windows.Forms.Button button1;
+
+        private System.Windows.Forms.Button button5;
         /// <summary>
         /// Dispose any unused resources.
         /// </summary>
@@ -193,12 +195,14 @@ namespace QuestEditor
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.newMapToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.button1 = new System.Windows.Forms.Button();
+            this.button5 = new System.Windows.Forms.Button();
             this.contextMenuStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
             // treeView1
             // 
             this.treeView1.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.treeView1.ContextMenuStrip = this.contextMenuStrip1;
             this.treeView1.FullRowSelect = true;
             this.treeView1.Location = new System.Drawing.Point(3, 23);
             this.treeView1.Name = "treeView1";
@@ -270,6 +274,7 @@ namespace QuestEditor
             this.newMapToolStripMenuItem.Name = "newMapToolStripMenuItem";
             this.newMapToolStripMenuItem.Size = new System.Drawing.Size(118, 22);
             this.newMapToolStripMenuItem.Text = "New Map";
+            this.newMapToolStripMenuItem.Click += new System.EventHandler(this.newMap_Click);
             // 
             // button1
             // 
@@ -280,6 +285,18 @@ namespace QuestEditor
             this.button1.TabIndex = 17;
             this.button1.Text = "New Map";
             this.button1.UseVisualStyleBackColor = true;
+            this.button1.Click += new System.EventHandler(this.newMap_Click);
+            // 
+            // button5
+            // 
+            this.button5.FlatStyle = System.Windows.Forms.FlatStyle.System;
+            this.button5.Location = new System.Drawing.Point(96, 358);
+            this.button5.Name = "button5";
+            this.button5.Size = new System.Drawing.Size(87, 24);
+            this.button5.TabIndex = 18;
+            this.button5.Text = "Open";
+            this.button5.UseVisualStyleBackColor = true;
+            this.button5.Click += new System.EventHandler(this.button5_Click);
             // 
             // Form1
             // 
@@ -288,6 +305,7 @@ namespace QuestEditor
             this.ClientSize = new System.Drawing.Size(243, 455);
             this.Controls.Add(this.mapEditor1);
             this.Controls.Add(this.button1);
+            this.Controls.Add(this.button5);
             this.Controls.Add(this.label3);
             this.Controls.Add(this.treeView1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -365,6 +383,32 @@ namespace QuestEditor
               
                 this.LoadQuest(fi.SelectedPath);
                 
+            }
+        }
+
+        /// <summary>
+        /// Saves an empty map in the quest's levels folder and lists it. Open map windows stay in
+        /// Editors, so they keep following the tile palette. Does nothing before a quest is open.
+        /// </summary>
+        private void newMap_Click(object sender, System.EventArgs e)
+        {
+            if (maps == null)
+            {
+                return;
+            }
+            DirectoryInfo levels = new DirectoryInfo(baseFolder + "levels");
+            SaveFileDialog sf = new SaveFileDialog();
+            sf.Filter = "Maps (*.map)|*.map";
+            sf.InitialDirectory = levels.FullName;
+            if (sf.ShowDialog() == DialogResult.OK)
+            {
+                FileInfo fi = new FileInfo(Path.Combine(levels.FullName, Path.GetFileName(sf.FileName)));
+                if (!fi.Exists)
+                {
+                    maps.Add(fi);
+                }
+                new Krikelin.Map().Save(fi.FullName);
+                this.List();
             }
         }
 
