@@ -38,11 +38,16 @@ namespace QuestEditor.Tests
             }
         }
 
-        static Driven MovedEditor(TileType type)
+        /// <summary>
+        /// An editor in Paint mode with a 32 px type, its view moved to cx 2, cy 1.
+        /// </summary>
+        static Driven MovedEditor()
         {
             Driven editor = new Driven();
             editor.FileName = "moved.map";
-            editor.ActiveType = type;
+            editor.ActiveType = new TileType();
+            editor.ActiveType.Tile = new System.Drawing.Bitmap(32, 32);
+            editor.Mode = mapEditor.EditMode.emPaint;
             editor.Key(Keys.Right);
             editor.Key(Keys.Right);
             editor.Key(Keys.Down);
@@ -61,10 +66,7 @@ namespace QuestEditor.Tests
         [Fact]
         public void PaintingAndDraggingKeepOneTileInTheCellUnderTheCursor()
         {
-            TileType wall = new TileType();
-            wall.Tile = new System.Drawing.Bitmap(32, 32);
-            Driven editor = MovedEditor(wall);
-            editor.Mode = mapEditor.EditMode.emPaint;
+            Driven editor = MovedEditor();
 
             editor.Down(MouseButtons.Left, 3, 3);
             editor.Drag(3, 3);
@@ -82,10 +84,7 @@ namespace QuestEditor.Tests
         [Fact]
         public void DoubleClickOpensTheDialogOnTheTileUnderTheCursor()
         {
-            TileType wall = new TileType();
-            wall.Tile = new System.Drawing.Bitmap(32, 32);
-            Driven editor = MovedEditor(wall);
-            editor.Mode = mapEditor.EditMode.emPaint;
+            Driven editor = MovedEditor();
             editor.Down(MouseButtons.Left, 3, 3);
             editor.Up();
             editor.Mode = mapEditor.EditMode.emEdit;
