@@ -49,20 +49,19 @@ namespace QuestEditor
         }
         /// <summary>
         /// The quest folder must hold "scripts", "levels" and "music" subfolders. A missing one
-        /// throws at [0] and ends in the message box. By then editors and baseFolder are already
-        /// replaced, while maps and scripts may still hold the previous quest's files.
+        /// throws at [0] and ends in the message box, leaving the previous quest as it was.
         /// </summary>
         private void LoadQuest(string Quest)
         {
             try
             {
-                editors = new List<frmMapEditor>();
-                // The trailing backslash lets file names be appended directly.
-                baseFolder = Quest + "\\";
                 DirectoryInfo root = new DirectoryInfo(Quest);
                 DirectoryInfo dirScripts = root.GetDirectories("scripts")[0];
                 DirectoryInfo dirMaps = root.GetDirectories("levels")[0];
                 DirectoryInfo dirMusic = root.GetDirectories("music")[0];
+                editors = new List<frmMapEditor>();
+                // The trailing backslash lets file names be appended directly.
+                baseFolder = Quest + "\\";
                 scripts = new List<FileInfo>();
                 foreach (FileInfo fi in dirScripts.GetFiles("*.script"))
                 {
@@ -84,13 +83,13 @@ namespace QuestEditor
         }
         #region Accssors
         /// <summary>
-        /// The getter reports the first editor's type and returns null only while no quest has been
-        /// loaded. The setter gives every open editor the same type.
+        /// The getter reports the first editor's type and returns null while no map window is
+        /// open. The setter gives every open editor the same type.
         /// </summary>
         public Krikelin.TileType ActiveType {
         	get
         	{
-        		if(editors != null)
+        		if(editors != null && editors.Count > 0)
         		{
 	        		return editors[0].ActiveType;
         		}
@@ -99,6 +98,7 @@ namespace QuestEditor
         	}
         	set 
         	{
+        		if(editors != null)
         		foreach(frmMapEditor ed in editors) {
         			ed.ActiveType = value;
         		}
@@ -116,7 +116,7 @@ namespace QuestEditor
             treeView1.Nodes[0].Nodes[0].Nodes.Clear();
             foreach (FileInfo fi in maps)
             {
-                TreeNode tn = treeView1.Nodes[0].Nodes[0].Nodes.Add(fi.Name.Replace(".level", ""));
+                TreeNode tn = treeView1.Nodes[0].Nodes[0].Nodes.Add(fi.Name.Replace(".map", ""));
                 // Read back by treeView1_DoubleClick. Script nodes get no tag, so double-clicking
                 // them does nothing.
                 tn.Tag = "map=" + fi.FullName;
@@ -384,6 +384,7 @@ namespace QuestEditor
                 this.LoadQuest(fi.SelectedPath);
                 
             }
+            fi.Dispose();
         }
 
         /// <summary>
@@ -443,9 +444,7 @@ namespace QuestEditor
                 {
 
                
-           	// Split('=')[1] keeps only the text up to the next '=', so a map path must not contain
-           	// '='.
-           	frmMapEditor editor = new frmMapEditor(this, tag.Split('=')[1], baseFolder);
+           	frmMapEditor editor = new frmMapEditor(this, tag.Substring("map=".Length), baseFolder);
                     editor.Show();
                    
                 }

@@ -17,8 +17,10 @@ namespace QuestEditor.Tests
             using (Form1 form = new Form1(Quest.Make()))
             {
                 TreeNode quest = Tree(form).Nodes[0];
-                Assert.Equal(new[] { "town.map" }, quest.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "town" }, quest.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal(new[] { "intro.script" }, quest.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                // No map window is open yet.
+                Assert.Null(form.ActiveType);
             }
         }
 
