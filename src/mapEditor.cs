@@ -265,7 +265,7 @@ namespace QuestEditor
 			DirectoryInfo di = new DirectoryInfo(tileDefinitions);
         	
         	foreach(FileInfo f in di.GetFiles("*.png")) {
-        		string fn = f.Name.Replace("*.png","");
+        		string fn = f.Name.Replace(".png","");
 				
         			TileType tp = null;
         		if(!this.currentMap.TileTypes.TryGetValue(fn, out tp)) {
@@ -353,6 +353,8 @@ namespace QuestEditor
             this.Draw(myBuffer);
 
             myBuffer.Render();
+            myBuffer.Dispose();
+            currentContext.Dispose();
         }
         /// <summary>
         /// Returns the cell index of pixel dim for cells of size range. This equals dim / range for
@@ -461,6 +463,7 @@ namespace QuestEditor
                 }
 
             }
+            g.Dispose();
         }
         /// <summary>
         /// Paints only while the left button is held, as set by MouseDown and cleared by MouseUp.
@@ -499,6 +502,7 @@ namespace QuestEditor
                     }
                 }
             }
+            g.Dispose();
         }
         private void mapEditor_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
         {
@@ -598,11 +602,11 @@ namespace QuestEditor
 			{
 				if (e.NewValue >= e.OldValue)
 				{
-					cx++;
+					cy++;
 				}
 				else
 				{
-					cx--;
+					cy--;
 				}
 			}
 		}

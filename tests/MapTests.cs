@@ -38,8 +38,8 @@ namespace QuestEditor.Tests
             bg.Point = new Map.Point(1, 2);
             bg.Src = "sky 2.png";
             map.Bgs.Add(bg);
-            Put(map, Type("grass.png", false), 0, 0, 3, 4);
-            Put(map, Type("wall.png", true), 1, 2, 5, 6);
+            Put(map, Type("grass", false), 0, 0, 3, 4);
+            Put(map, Type("wall", true), 1, 2, 5, 6);
             map.Save(file);
 
             // LoadFile replaces what the map held, town.map's tile among it.
@@ -49,10 +49,10 @@ namespace QuestEditor.Tests
 
             Assert.True(back.isMap);
             Assert.Equal(new[] { "1 2 sky 2.png" }, back.Bgs.Select(b => b.Point.X + " " + b.Point.Y + " " + b.Src));
-            Assert.Equal(new[] { "0 0 3 4 grass.png", "1 2 5 6 wall.png" },
+            Assert.Equal(new[] { "0 0 3 4 grass", "1 2 5 6 wall" },
                 back.Tiles.Select(t => t.screenX + " " + t.screenY + " " + t.Left + " " + t.Top + " " + t.Type.Name));
-            Assert.Equal(new[] { "grass.png False", "wall.png True" }, back.TileTypes.Values.Select(t => t.Name + " " + t.Solid));
-            TileType wall = back.TileTypes["wall.png"];
+            Assert.Equal(new[] { "grass False", "wall True" }, back.TileTypes.Values.Select(t => t.Name + " " + t.Solid));
+            TileType wall = back.TileTypes["wall"];
             Assert.True(wall.Registred);
             Assert.Equal(32, wall.Tile.Width);
             Assert.Same(wall.Tile, wall.Sprite.Bitmap);
@@ -62,7 +62,7 @@ namespace QuestEditor.Tests
         public void GetTileFindsOnlyItsOwnScreenAndCellAndRemovesOnlyWhenAsked()
         {
             Map map = new Map();
-            Tile t = Put(map, Type("grass.png", false), 1, 2, 3, 4);
+            Tile t = Put(map, Type("grass", false), 1, 2, 3, 4);
 
             Assert.Null(map.GetTile(3, 4, 0, 2, false));
             Assert.Null(map.GetTile(3, 4, 1, 0, false));

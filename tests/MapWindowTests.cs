@@ -41,9 +41,9 @@ namespace QuestEditor.Tests
             mapEditor editor = Editor(window);
             Assert.Equal("town.map", window.Text);
             Assert.Contains(window, form1.Editors);
-            Assert.Equal(new[] { "grass.png", "wall.png" }, editor.currentMap.TileTypes.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "grass", "wall" }, editor.currentMap.TileTypes.Keys.OrderBy(k => k));
 
-            form1.ActiveType = editor.currentMap.TileTypes["wall.png"];
+            form1.ActiveType = editor.currentMap.TileTypes["wall"];
             Click(window, "Paint");
             Press(editor, MouseButtons.Left, 5 * 32 + 1, 2 * 32 + 1);
             Click(window, "Save");
@@ -51,7 +51,7 @@ namespace QuestEditor.Tests
             Assert.DoesNotContain(window, form1.Editors);
 
             frmMapEditor again = new frmMapEditor(form1, file, quest + "\\");
-            Assert.Equal(new[] { "1 1 grass.png", "5 2 wall.png" },
+            Assert.Equal(new[] { "1 1 grass", "5 2 wall" },
                 Editor(again).currentMap.Tiles.Select(t => t.Left + " " + t.Top + " " + t.Type.Name));
             again.Dispose();
         }
@@ -73,10 +73,10 @@ namespace QuestEditor.Tests
             {
                 palette.Show();
                 ListBox list = palette.Controls.OfType<ListBox>().Single();
-                Assert.Equal(new[] { "grass.png", "wall.png" }, list.Items.Cast<TileType>().Select(t => t.Name).OrderBy(n => n));
-                list.SelectedItem = list.Items.Cast<TileType>().Single(t => t.Name == "wall.png");
+                Assert.Equal(new[] { "grass", "wall" }, list.Items.Cast<TileType>().Select(t => t.Name).OrderBy(n => n));
+                list.SelectedItem = list.Items.Cast<TileType>().Single(t => t.Name == "wall");
             }
-            Assert.Equal("wall.png", Editor(first).ActiveType.Name);
+            Assert.Equal("wall", Editor(first).ActiveType.Name);
             Assert.Same(Editor(first).ActiveType, Editor(second).ActiveType);
             first.Dispose();
             second.Dispose();

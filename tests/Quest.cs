@@ -26,7 +26,7 @@ namespace QuestEditor.Tests
             Tile(root, "grass.png", Color.Green);
             Tile(root, "wall.png", Color.Brown);
             File.WriteAllText(Path.Combine(root, "levels", "town.map"),
-                "isMap\tFalse\ntype\tgrass.png\tFalse\ntile\t0\t0\t1\t1\tgrass.png\n");
+                "isMap\tFalse\ntype\tgrass\tFalse\ntile\t0\t0\t1\t1\tgrass\n");
             return root;
         }
 

@@ -56,7 +56,7 @@ namespace Krikelin
             get { return tiles; }
         }
         /// <summary>
-        /// Keyed by the type's name, the file name of its image.
+        /// Keyed by the type's name, the file name of its image without ".png".
         /// </summary>
         public Dictionary<string, TileType> TileTypes
         {
@@ -107,7 +107,7 @@ namespace Krikelin
                         tt.Solid = bool.Parse(f[2]);
                         tt.Registred = true;
                         // Image.FromFile needs a path the file system gave back.
-                        tt.Tile = (Bitmap)Image.FromFile(images.GetFiles(tt.Name)[0].FullName);
+                        tt.Tile = (Bitmap)Image.FromFile(images.GetFiles(tt.Name + ".png")[0].FullName);
                         tileTypes.Add(tt.Name, tt);
                         break;
                     case "bg":
