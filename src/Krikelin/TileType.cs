@@ -4,8 +4,8 @@ using System.Drawing;
 namespace Krikelin
 {
     /// <summary>
-    /// A kind of tile, named by the file name of its image without ".png". Registred is true for the types
-    /// that a map file names.
+    /// A kind of tile, named by the file name of its image without ".png". Registred is true
+    /// for the types that a map file names.
     /// </summary>
     public class TileType
     {
