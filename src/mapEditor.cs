@@ -226,10 +226,10 @@ namespace QuestEditor
             // 
             // mapEditor
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF((float)(6F), (float)(13F));
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Name = "mapEditor";
-            this.Size = new System.Drawing.Size((int)(368), (int)(328));
+            this.Size = new System.Drawing.Size(368, 328);
             this.Load += new System.EventHandler(this.mapEditor_Load);
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.mapEditor_Paint);
             this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.mapEditor_MouseMove);
@@ -275,8 +275,7 @@ namespace QuestEditor
 	        		t.Solid = true;
 	        		this.currentMap.TileTypes.Add(fn,t);
 	        		// Image.FromFile keeps the file open for as long as the bitmap lives.
-	        		Bitmap b = (Bitmap)Image.FromFile(f.FullName);
-        		t.Tile = b;
+	        		t.Tile = (Bitmap)Image.FromFile(f.FullName);
         		}
         	}
         }
@@ -435,10 +434,7 @@ namespace QuestEditor
                         // With no ActiveType, a paint click only erases.
                         while (o != null)
                         {
-                            if (o != null)
-                            {
-                                this.currentMap.Tiles.Remove(o);
-                            }
+                            this.currentMap.Tiles.Remove(o);
 
                             o = currentMap.GetTile(X + cx, Y + cy, x, y, false);
                         }
