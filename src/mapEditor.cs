@@ -16,9 +16,9 @@ namespace QuestEditor
     public class mapEditor : System.Windows.Forms.UserControl
     {
         private IContainer components = null;
-        private int cX = 0;
+        private int guideColumn = 0;
         private int cT = 12;
-        private int cY = 0;
+        private int guideRow = 0;
         private EditMode mode = EditMode.emEdit;
         string baseFolder = "";
         public mapEditor()
@@ -27,17 +27,17 @@ namespace QuestEditor
             // The map must exist before TileSize is read on the next lines, because TileSize asks
             // currentMap.isMap.
             currentMap = new Map();
-            // cX and cY count the tiles that fit in 1024 pixels: 64 at 16 px, 32 at 32 px. They
-            // are fixed here and only drive the red guide lines.
-            cX = 1024 / this.TileSize;
-            cY = 1024 / this.TileSize;
+            // guideColumn and guideRow count the tiles that fit in 1024 pixels: 64 at 16 px, 32 at
+            // 32 px. They are fixed here and only drive the red guide lines.
+            guideColumn = 1024 / this.TileSize;
+            guideRow = 1024 / this.TileSize;
         }
         private bool draw = false;
         private bool removed = false;
         #region Getters&Setters
         /// <summary>
-        /// CX and CY read and write the view offset fields cx and cy, not cX and cY. Unlike X and
-        /// Y, they do not repaint, so callers must call Refresh.
+        /// CX and CY read and write the view offset fields cx and cy. Unlike X and Y, they do not
+        /// repaint, so callers must call Refresh.
         /// </summary>
         public int CX
         {
@@ -324,11 +324,11 @@ namespace QuestEditor
                 }
 
             }
-            // Red guides at TileSize * cX and TileSize * cY. These mark pixel 1024 only while
-            // TileSize equals its value at construction; e.g. built at 32 and drawn at 16, they
-            // fall at 512.
-            e.Graphics.DrawLine(new Pen(Color.Red), new Point(TileSize * cX, 0), new Point(TileSize * cY, this.Height));
-            e.Graphics.DrawLine(new Pen(Color.Red), new Point(0, TileSize * cY), new Point(this.Width, TileSize * cY));
+            // Red guides at TileSize * guideColumn and TileSize * guideRow. These mark pixel 1024
+            // only while TileSize equals its value at construction; e.g. built at 32 and drawn at
+            // 16, they fall at 512.
+            e.Graphics.DrawLine(new Pen(Color.Red), new Point(TileSize * guideColumn, 0), new Point(TileSize * guideRow, this.Height));
+            e.Graphics.DrawLine(new Pen(Color.Red), new Point(0, TileSize * guideRow), new Point(this.Width, TileSize * guideRow));
             // Preview of the type that painting will place, framed in the top-left corner.
             if (this.activeType != null)
             {
