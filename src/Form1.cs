@@ -375,16 +375,16 @@ namespace QuestEditor
         /// </summary>
         private void button5_Click(object sender, System.EventArgs e)
         {
-            FolderBrowserDialog fi = new FolderBrowserDialog();
+            FolderBrowserDialog folderBrowser = new FolderBrowserDialog();
 
-            fi.SelectedPath = Application.ExecutablePath;
-            if (fi.ShowDialog() == DialogResult.OK)
+            folderBrowser.SelectedPath = Application.ExecutablePath;
+            if (folderBrowser.ShowDialog() == DialogResult.OK)
             {
               
-                this.LoadQuest(fi.SelectedPath);
+                this.LoadQuest(folderBrowser.SelectedPath);
                 
             }
-            fi.Dispose();
+            folderBrowser.Dispose();
         }
 
         /// <summary>
